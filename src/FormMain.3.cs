@@ -291,7 +291,7 @@ namespace SuperDownloader
                 if (url.Contains("/lem3u8json?"))
                 {
                     string js_url = helper.GetWebClient(url);
-                    js_url = js_url.Substring(js_url.LastIndexOf("data-levid=\"") + "levid=\"".Length);
+                    js_url = js_url.Substring(js_url.LastIndexOf("data-levid=\"") + "data-levid=\"".Length);
                     js_url = js_url.Substring(0, js_url.IndexOf("/"));
 
                     string md5url = helper.Md5(js_url).ToLower();
@@ -410,6 +410,15 @@ namespace SuperDownloader
                     else
                     {
                         helper.MessageExx("该页面找不到数据,请检查是否正确");
+                    }
+
+                    if (ResultGrid.Rows.Count != 0)
+                    {
+                        this.Invoke(new Action(() =>
+                        {
+                            this.ExportButton.Enabled = true;
+                            this.ExportButton.Text = "开始下载(&E)";
+                        }));
                     }
 
                     this.Invoke(new Action(delegate

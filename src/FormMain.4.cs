@@ -88,7 +88,7 @@ namespace SuperDownloader
                         Uri downloadUri;
                         // Process.Start would also launch local files or other protocol handlers,
                         // so only an absolute http or https link is passed on.
-                        if (Uri.TryCreate(SendApiRtn.Substring(SendApiRtn.IndexOf("http")+2).Trim(), UriKind.Absolute, out downloadUri)
+                        if (Uri.TryCreate(SendApiRtn.Substring(SendApiRtn.IndexOf("http")).Trim(), UriKind.Absolute, out downloadUri)
                             && (downloadUri.Scheme == Uri.UriSchemeHttp || downloadUri.Scheme == Uri.UriSchemeHttps))
                         {
                             System.Diagnostics.Process.Start(downloadUri.AbsoluteUri);

@@ -171,6 +171,48 @@ namespace SuperDownloader
             Environment.Exit(0);
         }
 
+        /// <summary>
+        /// 下载时询问是否退出
+        /// </summary>
+        private void CheckStatus()
+        {
+            if (DownStatus)
+            {
+                if (MessageBox.Show("正在下载，确定要退出吗？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                {
+                    Exit();
+                }
+            }
+            else
+            {
+                Exit();
+            }
+        }
+
+        private void HandleCheckNew(object state)
+        {
+            CheckNew();
+        }
+
+        private void HandleCheckApp(object state)
+        {
+            CheckApp();
+        }
+
+        private void HandleCheckApp2(object state)
+        {
+            // CheckApp2 has no catch; an error left on a pool thread would end the process.
+            try
+            {
+                CheckApp2();
+            }
+            catch (Exception err)
+            {
+                log.Error("读取版本信息出错：" + err.Message);
+                helper.MessageExx("读取版本信息出错：" + err.Message);
+            }
+        }
+
         private void CheckNew()
         {
             try
@@ -309,6 +351,48 @@ namespace SuperDownloader
             {
                 helper.MessageExx("你当前没有任何匹配集合....");
             }
+        }
+
+        /// <summary>
+        /// 下载队列：依次下载 dgv_down 中等待的行，包括下载期间新加入的行
+        /// </summary>
+        private void DownWangxiaoData()
+        {
+            for (int i = 0; i < dgv_down.Rows.Count; i++)
+            {
+                DataGridViewRow row = dgv_down.Rows[i];
+                if (row.Cells[2].Value.ToString() != "等待开始..")
+                {
+                    continue;
+                }
+                row.Cells[2].Value = "正在下载";
+                string filename = savepath + "\\" + row.Cells[0].Value + ".mp4";
+                DownloadFile(helper.Base64_Decode(row.Cells[1].Value.ToString(), Encoding.UTF8), filename, ProgressBar1, DownLabel);
+                row.Cells[2].Value = File.Exists(filename) ? "下载完成" : "下载失败";
+            }
+            DownStatus = false;
+        }
+
+        /// <summary>
+        /// 开始下载(&E)：逐行下载 ResultGrid 中的地址
+        /// </summary>
+        private void DownData()
+        {
+            for (int i = 0; i < ResultGrid.Rows.Count; i++)
+            {
+                DataGridViewRow row = ResultGrid.Rows[i];
+                bool done = DownFile(helper.Base64_Decode(row.Cells[1].Value.ToString(), Encoding.UTF8), savepath + "\\" + row.Cells[0].Value + ".mp4");
+                this.Invoke(new Action(() =>
+                {
+                    row.Cells[2].Value = done ? "下载完成" : "下载失败";
+                }));
+            }
+            DownStatus = false;
+            this.Invoke(new Action(() =>
+            {
+                this.ExportButton.Enabled = true;
+                this.ExportButton.Text = "开始下载(&E)";
+            }));
         }
 
         /// <summary>
@@ -621,6 +705,43 @@ namespace SuperDownloader
             // Invoke moves the label update onto the UI thread. This matters because the method
             // runs on a thread-pool thread.
             this.Invoke(new Action(UpdateStatusLabels));
+        }
+
+        private void HandleRefreshData(object state)
+        {
+            RefreshData();
+        }
+
+        private void UpdateStatusLabels()
+        {
+            NumLabel.Text = ResultGrid.Rows.Count.ToString();
+            numberLabel.Text = dgv_down.Rows.Count.ToString();
+        }
+
+        /// <summary>
+        /// 分析前：清空上次结果，导出按钮不可用
+        /// </summary>
+        private void BeginAnalysisUi()
+        {
+            ResultGrid.Rows.Clear();
+            ExportButton.Enabled = false;
+        }
+
+        /// <summary>
+        /// 把分析的地址和它的类型（如 videojson）加入历史记录
+        /// </summary>
+        private void FillHistoryRows()
+        {
+            string downType = UrlTextBox.Text.Split('?')[0];
+            var index = dgv_history.Rows.Add();
+            dgv_history.Rows[index].Cells[0].Value = UrlTextBox.Text;
+            dgv_history.Rows[index].Cells[1].Value = downType.Substring(downType.LastIndexOf("/") + 1);
+        }
+
+        private void EndAnalysisUi()
+        {
+            ExportButton.Enabled = true;
+            ExportButton.Text = "导出数据(&E)";
         }
 
         private void PictureBox1_MouseDown(object sender, MouseEventArgs e)
