@@ -226,7 +226,7 @@ namespace SuperDownloader
             }
             foreach (DataGridViewImageColumn column in new DataGridViewImageColumn[] { this.Column2, this.Column3, this.Column4 })
             {
-                column.Image = new Bitmap(1, 1);
+                column.DefaultCellStyle.NullValue = column.Image = new Bitmap(1, 1);
             }
             // 
             // tabPage_about

@@ -475,7 +475,7 @@ namespace SuperDownloader
             try
             {
                 DataSet ds = new DataSet();
-                ds.ReadXml(historyxml, XmlReadMode.InferSchema);
+                ds.ReadXml(historyxml, XmlReadMode.Auto);
                 foreach (DataRow dr in ds.Tables["Url"].Rows)
                 {
                     var Url = dr["Url"].ToString();
@@ -519,7 +519,8 @@ namespace SuperDownloader
                 }
                 // WriteXml replaces the whole file with the current grid contents, so rows removed
                 // from the grid are gone from disk too.
-                ds.WriteXml(historyxml);
+                // The schema is written with the rows: Mono cannot infer the nested Url table.
+                ds.WriteXml(historyxml, XmlWriteMode.WriteSchema);
             }
             catch (Exception ex)
             {
