@@ -8,6 +8,9 @@ namespace SuperDownloader
     {
         private DataGridViewTextBoxColumn ResultStatusColumn;
         private DataGridViewTextBoxColumn ResultCopyColumn;
+        private DataGridViewTextBoxColumn ResultDeleteColumn;
+        private DataGridViewTextBoxColumn HistoryReanalyseColumn;
+        private DataGridViewTextBoxColumn HistoryDeleteColumn;
         private ContextMenuStrip ResultMenu;
         private ToolStripMenuItem CopyItem;
         private ToolStripMenuItem DeleteItem;
@@ -46,7 +49,7 @@ namespace SuperDownloader
             this.dataGridViewTextBoxColumn2 = new DataGridViewTextBoxColumn();
             this.ResultStatusColumn = new DataGridViewTextBoxColumn();
             this.ResultCopyColumn = new DataGridViewTextBoxColumn();
-            this.Column2 = new DataGridViewImageColumn();
+            this.ResultDeleteColumn = new DataGridViewTextBoxColumn();
             this.ResultMenu = new ContextMenuStrip(this.components);
             this.CopyItem = new ToolStripMenuItem();
             this.DeleteItem = new ToolStripMenuItem();
@@ -61,8 +64,8 @@ namespace SuperDownloader
             this.dgv_history = new CCWin.SkinControl.SkinDataGridView();
             this.dataGridViewTextBoxColumn3 = new DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn4 = new DataGridViewTextBoxColumn();
-            this.Column3 = new DataGridViewImageColumn();
-            this.Column4 = new DataGridViewImageColumn();
+            this.HistoryReanalyseColumn = new DataGridViewTextBoxColumn();
+            this.HistoryDeleteColumn = new DataGridViewTextBoxColumn();
             this.HistoryMenu = new ContextMenuStrip(this.components);
             this.reanalyseToolStripMenuItem = new ToolStripMenuItem();
             this.deletehistoryToolStripMenuItem = new ToolStripMenuItem();
@@ -160,7 +163,7 @@ namespace SuperDownloader
             // ResultGrid
             // 
             this.ResultGrid.Bounds = new Rectangle(8, 44, 776, 376);
-            this.ResultGrid.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.ResultStatusColumn, this.ResultCopyColumn, this.Column2 });
+            this.ResultGrid.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.ResultStatusColumn, this.ResultCopyColumn, this.ResultDeleteColumn });
             this.ResultGrid.ContextMenuStrip = this.ResultMenu;
             this.ResultGrid.CellClick += new DataGridViewCellEventHandler(this.dgv_h_CellClick);
             this.ResultGrid.CellDoubleClick += new DataGridViewCellEventHandler(this.dgv_h_CellDoubleClick);
@@ -170,7 +173,7 @@ namespace SuperDownloader
             this.dataGridViewTextBoxColumn2.Width = 320;
             this.ResultStatusColumn.HeaderText = "下载";
             this.ResultCopyColumn.HeaderText = "复制";
-            this.Column2.HeaderText = "删除";
+            this.ResultDeleteColumn.HeaderText = "删除";
             this.ResultMenu.Items.AddRange(new ToolStripItem[] { this.CopyItem, this.DeleteItem });
             this.CopyItem.Text = "复制";
             this.CopyItem.Click += new System.EventHandler(this.CopyItem_Click);
@@ -201,21 +204,21 @@ namespace SuperDownloader
             this.tabPage_history.Controls.Add(this.dgv_history);
             this.tabPage_history.MouseDown += new MouseEventHandler(this.tabPage1_MouseDown_1);
             this.dgv_history.Bounds = new Rectangle(8, 8, 776, 412);
-            this.dgv_history.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn3, this.dataGridViewTextBoxColumn4, this.Column3, this.Column4 });
+            this.dgv_history.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn3, this.dataGridViewTextBoxColumn4, this.HistoryReanalyseColumn, this.HistoryDeleteColumn });
             this.dgv_history.ContextMenuStrip = this.HistoryMenu;
             this.dgv_history.CellClick += new DataGridViewCellEventHandler(this.dgv_history_CellClick);
             this.dataGridViewTextBoxColumn3.HeaderText = "Url";
             this.dataGridViewTextBoxColumn3.Width = 460;
             this.dataGridViewTextBoxColumn4.HeaderText = "DownType";
-            this.Column3.HeaderText = "重新分析";
-            this.Column4.HeaderText = "删除";
+            this.HistoryReanalyseColumn.HeaderText = "重新分析";
+            this.HistoryDeleteColumn.HeaderText = "删除";
             this.HistoryMenu.Items.AddRange(new ToolStripItem[] { this.reanalyseToolStripMenuItem, this.deletehistoryToolStripMenuItem });
             this.reanalyseToolStripMenuItem.Text = "重新分析";
             this.reanalyseToolStripMenuItem.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
             this.deletehistoryToolStripMenuItem.Text = "删除";
             this.deletehistoryToolStripMenuItem.Click += new System.EventHandler(this.deletehistoryToolStripMenuItem_Click);
             // 
-            // grids: no new-row line, read-only, whole rows; action columns show a blank placeholder
+            // grids: no new-row line, read-only, whole rows; action columns hold no value
             // 
             foreach (DataGridView grid in new DataGridView[] { this.ResultGrid, this.dgv_down, this.dgv_history })
             {
@@ -223,10 +226,6 @@ namespace SuperDownloader
                 grid.ReadOnly = true;
                 grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
                 grid.RowHeadersVisible = false;
-            }
-            foreach (DataGridViewImageColumn column in new DataGridViewImageColumn[] { this.Column2, this.Column3, this.Column4 })
-            {
-                column.DefaultCellStyle.NullValue = column.Image = new Bitmap(1, 1);
             }
             // 
             // tabPage_about
