@@ -89,17 +89,22 @@ namespace SuperDownloader.Tests
             typeof(FormMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
         }
 
-        /// <summary>Calls a handler as its control does.</summary>
-        protected void Click(string handler, object sender = null)
+        protected void Call(string method, params object[] arguments)
         {
-            typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new[] { sender ?? form, EventArgs.Empty });
+            typeof(FormMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, arguments);
+        }
+
+        /// <summary>Calls a handler as its control does.</summary>
+        protected void Click(string handler)
+        {
+            Call(handler, form, EventArgs.Empty);
         }
 
         protected void ClickCell(string handler, string grid, int column, int row)
         {
             DataGridView view = Get<DataGridView>(grid);
             view.CurrentCell = view.Rows[row].Cells[0];
-            typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { view, new DataGridViewCellEventArgs(column, row) });
+            Call(handler, view, new DataGridViewCellEventArgs(column, row));
         }
 
         protected void Analyse(string address)

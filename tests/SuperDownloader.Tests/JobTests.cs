@@ -151,7 +151,7 @@ namespace SuperDownloader.Tests
             Assert.Equal(2, Get<DataGridView>("ResultGrid").Rows.Count);
             Assert.Equal(Course(), Get<DataGridView>("dgv_history").Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
 
-            typeof(FormMain).GetMethod("SaveHistoryXml", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, null);
+            Call("SaveHistoryXml");
             Dispose();
             Environment.CurrentDirectory = dir;
             Start();
