@@ -181,15 +181,16 @@ namespace RelayServer
                 return "<html><body><div data-levid=\"" + course["id"] + "/1\"></div></body></html>";
             }
             StringBuilder page = new StringBuilder("<html><body><div class=\"user-ucenter\"></div>");
-            page.Append("<ul class=\"CmCourseCatalog panel-collapse collapse in\"><li class=\"chapter\"><div class=\"item item-count-icon\">");
+            page.Append("<ul class=\"CmCourseCatalog panel-collapse collapse in\">");
             foreach (JObject video in course["videos"].Children<JObject>())
             {
-                page.Append("<a class=\"catalogue\" data-tenvideoclassid=\"" + video["id"] + "\">" + video["title"] + "</a>");
+                page.Append("<li class=\"lesson\"><div class=\"item item-count-icon\"><a class=\"catalogue\" data-tenvideoclassid=\""
+                    + video["id"] + "\">" + video["title"] + "</a></div></li>");
             }
-            return page.Append("</div></li></ul></body></html>").ToString();
+            return page.Append("</ul></body></html>").ToString();
         }
 
-        /// <summary>A video's bytes, made from its id: 40 KiB.</summary>
+        /// <summary>A video's bytes, made from its id: 40 KiB, streamed on as a relay does, with no length given.</summary>
         void SendVideo(HttpListenerContext context, string id)
         {
             bool known = Courses().SelectMany(c => c["videos"]).Any(v => (string)v["id"] == id);
@@ -199,13 +200,17 @@ namespace RelayServer
             {
                 bytes[i] = pattern[i % pattern.Length];
             }
+            context.Response.SendChunked = known;
             Send(context, known ? 200 : 404, bytes);
         }
 
         static void Send(HttpListenerContext context, int status, byte[] body)
         {
             context.Response.StatusCode = status;
-            context.Response.ContentLength64 = body.Length;
+            if (!context.Response.SendChunked)
+            {
+                context.Response.ContentLength64 = body.Length;
+            }
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
         }
