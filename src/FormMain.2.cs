@@ -147,7 +147,7 @@ namespace SuperDownloader
                     Clipboard.SetText(this.ResultGrid.CurrentRow.Cells[1].Value.ToString());
                     this.helper.MessageExx(ResourceStrings.DecryptString(6942));
                 }
-                if (e.ColumnIndex == 3)
+                if (e.ColumnIndex == 3 && e.RowIndex >= 0)
                 {
                     // Column 3 acts as a delete button for the selected row.
                     this.ResultGrid.Rows.Remove(this.ResultGrid.CurrentRow);
@@ -180,7 +180,7 @@ namespace SuperDownloader
                         this.AnalysisButton_Click(sender, e);
                     }
                 }
-                if (e.ColumnIndex == 3)
+                if (e.ColumnIndex == 3 && e.RowIndex >= 0)
                 {
                     this.dgv_history.Rows.Remove(this.dgv_history.CurrentRow);
                 }

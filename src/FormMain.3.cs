@@ -28,6 +28,7 @@ namespace SuperDownloader
         {
             try
             {
+                analysedUrl = url;
                 if (url.Contains("/videojson?"))
                 {
                     string fname = url.Substring(url.LastIndexOf("/") + 1);
@@ -137,16 +138,16 @@ namespace SuperDownloader
 
                         if (HtmlNode != null)
                         {
-                            HtmlAgilityPack.HtmlNodeCollection childHtmlNodes = HtmlNode.SelectNodes(@"//li[@class]");
+                            HtmlAgilityPack.HtmlNodeCollection childHtmlNodes = HtmlNode.SelectNodes(@".//li[@class]");
                             if (childHtmlNodes.Count < 1)
                             {
                                 return;
                             }
                             foreach (HtmlAgilityPack.HtmlNode oneNode in childHtmlNodes)
                             {
-                                HtmlAgilityPack.HtmlNode value = oneNode.SelectSingleNode(@"//div[@class='item item-count-icon']");
+                                HtmlAgilityPack.HtmlNode value = oneNode.SelectSingleNode(@".//div[@class='item item-count-icon']");
 
-                                HtmlAgilityPack.HtmlNodeCollection items = value.SelectNodes(@"//a[@class='catalogue']");
+                                HtmlAgilityPack.HtmlNodeCollection items = value.SelectNodes(@".//a[@class='catalogue']");
                                 foreach (HtmlAgilityPack.HtmlNode itemNode in items)
                                 {
                                     itemNode.InnerText.Trim();
@@ -173,9 +174,8 @@ namespace SuperDownloader
                                         int i = 0;
                                         this.Invoke(new Action(() =>
                                         {
-                                            ResultGrid.Rows.Add(Convert.ToInt32(i) + 1, title,
-                                                relayBaseUrl + "/json?fname=yes&value=" + playurl + "&offline=notjson&listorder=",
-                                                "等待下载");
+                                            this.Data_List(ResultGrid, title,
+                                                relayBaseUrl + "/json?fname=yes&value=" + playurl + "&offline=notjson&listorder=");
                                         }));
 
                                     }
@@ -210,9 +210,8 @@ namespace SuperDownloader
                             int i = 0;
                             this.Invoke(new Action(() =>
                             {
-                                ResultGrid.Rows.Add(Convert.ToInt32(i) + 1, title,
-                                    relayBaseUrl + "/json?fname=yes&value=" + playurl + "&offline=notjson&listorder=",
-                                    "等待下载");
+                                this.Data_List(ResultGrid, title,
+                                    relayBaseUrl + "/json?fname=yes&value=" + playurl + "&offline=notjson&listorder=");
                             }));
 
                         }
@@ -445,7 +444,19 @@ namespace SuperDownloader
         [MethodImpl(MethodImplOptions.NoInlining)]
         void ExportButton_Click(object sender, EventArgs e)
         {
-            ThreadPool.QueueUserWorkItem(x => ExportData());
+            // An error left uncaught on the pool thread would end the process.
+            ThreadPool.QueueUserWorkItem(x =>
+            {
+                try
+                {
+                    ExportData();
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex.Message);
+                    helper.MessageExx(ex.Message);
+                }
+            });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -476,21 +487,21 @@ namespace SuperDownloader
                     FileStream fs = null;
                     string fileName = string.Empty;
 
-                    if (UrlTextBox.Text.Contains("/xcjson?"))
+                    if (analysedUrl.Contains("/xcjson?"))
                     {
-                        fileName = "wangxiao_live" + UrlTextBox.Text.Substring(UrlTextBox.Text.LastIndexOf("?") + 1);
+                        fileName = "wangxiao_live" + analysedUrl.Substring(analysedUrl.LastIndexOf("?") + 1);
                         fileName = fileName.Substring(0, fileName.IndexOf("&"));
                         fs = new FileStream(System.Environment.CurrentDirectory + "\\file\\" + fileName + ".txt", FileMode.Create);
                     }
-                    else if (UrlTextBox.Text.Contains("/exclxcjson?"))
+                    else if (analysedUrl.Contains("/exclxcjson?"))
                     {
-                        fileName = "wangxiao_live_ex" + UrlTextBox.Text.Substring(UrlTextBox.Text.LastIndexOf("?") + 1);
+                        fileName = "wangxiao_live_ex" + analysedUrl.Substring(analysedUrl.LastIndexOf("?") + 1);
                         fileName = fileName.Substring(0, fileName.IndexOf("&"));
                         fs = new FileStream(System.Environment.CurrentDirectory + "\\file\\" + fileName + ".txt", FileMode.Create);
                     }
                     else
                     {
-                        fileName = UrlTextBox.Text.Substring(UrlTextBox.Text.LastIndexOf("/") + 1);
+                        fileName = analysedUrl.Substring(analysedUrl.LastIndexOf("/") + 1);
                         fs = new FileStream(System.Environment.CurrentDirectory + "\\file\\" + fileName + ".txt", FileMode.Create);
                     }
 
@@ -532,9 +543,11 @@ namespace SuperDownloader
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void DownloadFile(string URL, string filename, ProgressBar prog, Label label1, string refer = "")
+        public Boolean DownloadFile(string URL, string filename, ProgressBar prog, Label label1, string refer = "")
         {
             float percent = 0;
+            Stream st = null;
+            Stream so = null;
             try
             {
 
@@ -544,13 +557,14 @@ namespace SuperDownloader
                 HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
 
-                if (prog != null)
+                // ContentLength is -1 when the server gives no length; the bar is then left alone.
+                if (prog != null && totalBytes >= 0)
                 {
                     prog.Maximum = (int)totalBytes;
                 }
 
-                Stream st = myrp.GetResponseStream();
-                Stream so = new FileStream(filename, FileMode.Create);
+                st = myrp.GetResponseStream();
+                so = new FileStream(filename, FileMode.Create);
 
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
@@ -563,7 +577,7 @@ namespace SuperDownloader
                     System.Windows.Forms.Application.DoEvents();
                     so.Write(by, 0, osize);
 
-                    if (prog != null)
+                    if (prog != null && totalBytes >= 0)
                     {
                         prog.Value = (int)totalDownloadedByte;
                     }
@@ -583,11 +597,15 @@ namespace SuperDownloader
 
                 so.Close();
                 st.Close();
+                return true;
             }
             catch (System.Exception ex)
             {
+                if (so != null) so.Close();
+                if (st != null) st.Close();
                 log.Error(ex.Message);
                 Console.Write(ex.Message);
+                return false;
             }
 
         }

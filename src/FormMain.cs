@@ -26,6 +26,8 @@ namespace SuperDownloader
         string historyxml;
         string configini;
         string savepath;
+        // The address last analysed: the analysis clears UrlTextBox, and the export is named from it.
+        string analysedUrl;
         public superdownloader.Update updateform;
         public bool DownStatus;
         public superdownloader.Pay PayForm;
@@ -367,8 +369,8 @@ namespace SuperDownloader
                 }
                 row.Cells[2].Value = "正在下载";
                 string filename = savepath + "\\" + row.Cells[0].Value + ".mp4";
-                DownloadFile(helper.Base64_Decode(row.Cells[1].Value.ToString(), Encoding.UTF8), filename, ProgressBar1, DownLabel);
-                row.Cells[2].Value = File.Exists(filename) ? "下载完成" : "下载失败";
+                bool done = DownloadFile(helper.Base64_Decode(row.Cells[1].Value.ToString(), Encoding.UTF8), filename, ProgressBar1, DownLabel);
+                row.Cells[2].Value = done ? "下载完成" : "下载失败";
             }
             DownStatus = false;
         }
@@ -403,18 +405,20 @@ namespace SuperDownloader
         public Boolean DownFile(string url, string path,string Referer="")
         {
 
+            FileStream _FileStream = null;
+            Stream _Stream = null;
             try
             {
 
-                //打开上次下载的文件或新建文件 
-                FileStream _FileStream = new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                //新建文件，同名的旧文件被覆盖 
+                _FileStream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                 //远程请求文件 
 
                 HttpWebRequest _WebRequest = WebRequest.Create(url) as HttpWebRequest;
 
                 _WebRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 6.1; WOW64; Trident/5.0)";
                 _WebRequest.Referer = Referer;
-                Stream _Stream = (_WebRequest.GetResponse() as HttpWebResponse).GetResponseStream();
+                _Stream = (_WebRequest.GetResponse() as HttpWebResponse).GetResponseStream();
 
 
                 // Data is copied in 1024-byte chunks until Read returns 0, which marks the end of
@@ -438,6 +442,8 @@ namespace SuperDownloader
             {
                 // Any failure returns false. Request errors and file errors cannot be told apart
                 // by the caller.
+                if (_FileStream != null) _FileStream.Close();
+                if (_Stream != null) _Stream.Close();
                 return false;
             }
         }
@@ -635,7 +641,7 @@ namespace SuperDownloader
                     }
 
                 }
-                if (e.ColumnIndex == 4)
+                if (e.ColumnIndex == 4 && e.RowIndex >= 0)
                 {
                     // Return right after removal, because CurrentRow now points at a different row
                     // or none.

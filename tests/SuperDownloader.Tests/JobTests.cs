@@ -57,8 +57,8 @@ namespace SuperDownloader.Tests
             DataGridView result = Get<DataGridView>("ResultGrid");
             Assert.Equal(rows, result.Rows.Count);
             // The m3u8json rows hold the title as the relay sends it, in Base64.
-            string cells = string.Join("|", result.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
-            Assert.True(cells.Contains(title) || cells.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes(title))), cells);
+            object first = result.Rows[0].Cells[0].Value;
+            Assert.True(title.Equals(first) || Convert.ToBase64String(Encoding.UTF8.GetBytes(title)).Equals(first), first.ToString());
             Assert.Equal(kind, Get<DataGridView>("dgv_history").Rows[0].Cells[1].Value);
             Assert.Empty(Messages);
         }
@@ -85,18 +85,20 @@ namespace SuperDownloader.Tests
         }
 
         [Fact]
-        public void ExportWritesTheTitleAndAddressPairs()
+        public void ExportWritesTheTitleAndAddressPairsOrSaysWhyNot()
         {
             Start();
             Analyse(Course());
+            Click("ExportButton_Click");
+            Assert.True(WaitFor(() => Messages.Length > 0));
+            Assert.Contains("algebra.txt", Messages[0]);
             foreach (string folder in Directory.GetDirectories(ProgramOutput()))
             {
                 Directory.CreateDirectory(Path.Combine(dir, Path.GetFileName(folder)));
             }
-            Get<TextBox>("UrlTextBox").Text = Course();
             Click("ExportButton_Click");
-            Assert.True(WaitFor(() => Messages.Length > 0));
-            Assert.Equal("导出成功,请在程序根目录[file]文件夹中查看...", Messages.Single());
+            Assert.True(WaitFor(() => Messages.Length > 1));
+            Assert.Equal("导出成功,请在程序根目录[file]文件夹中查看...", Messages[1]);
             string text = File.ReadAllText(dir + @"\file\algebra.txt");
             Assert.Contains("向量$$", text);
             Assert.Contains("矩阵$$", text);
@@ -125,12 +127,27 @@ namespace SuperDownloader.Tests
         }
 
         [Fact]
+        public void ADownloadThatFailsSaysSoThoughAnEarlierFileIsThere()
+        {
+            RelayServer.Relay gone = new RelayServer.Relay(0);
+            gone.Start();
+            Start();
+            Set("relayBaseUrl", gone.BaseUrl);
+            Analyse(gone.BaseUrl + "videojson?notencode=" + gone.BaseUrl + "course/algebra");
+            gone.Stop();
+            File.WriteAllText(dir + @"\矩阵.mp4", "earlier");
+            ClickCell("dgv_h_CellClick", "ResultGrid", 2, 1);
+            Assert.Equal("下载失败", Get<DataGridView>("dgv_down").Rows[0].Cells[2].Value);
+        }
+
+        [Fact]
         public void PlayAddressesDownloadThroughTheExportButton()
         {
             Start();
             Analyse(relay.BaseUrl + "playjson?botany");
             Button export = Get<Button>("ExportButton");
             Assert.Equal("开始下载(&E)", export.Text);
+            File.WriteAllText(dir + @"\叶.mp4", "earlier");
             Click("ExportButton_Click");
             Assert.True(WaitFor(() => export.Text == "正在下载"));
             Assert.True(WaitFor(() => export.Text == "开始下载(&E)" && export.Enabled));
