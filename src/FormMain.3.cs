@@ -557,7 +557,8 @@ namespace SuperDownloader
                 HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
 
-                // ContentLength is -1 when the server gives no length; the bar is then left alone.
+                // ContentLength is -1 when the server gives no length; the bar and the percentage are then
+                // left alone.
                 if (prog != null && totalBytes >= 0)
                 {
                     prog.Maximum = (int)totalBytes;
@@ -586,10 +587,13 @@ namespace SuperDownloader
 
                     percent = (float)totalDownloadedByte / (float)totalBytes * 100;
 
-                    this.Invoke(new EventHandler(delegate
+                    if (totalBytes >= 0)
                     {
-                        label1.Text = "下载进度：" + percent.ToString("0.000") + "%";
-                    }));
+                        this.Invoke(new EventHandler(delegate
+                        {
+                            label1.Text = "下载进度：" + percent.ToString("0.000") + "%";
+                        }));
+                    }
 
                     System.Windows.Forms.Application.DoEvents();
 
