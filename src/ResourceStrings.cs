@@ -12,7 +12,7 @@ namespace SuperDownloader
     }
 }
 
-// FormMain.3.cs names this namespace and uses nothing of it.
+// FormMain.Analysis.cs names this namespace and uses nothing of it.
 namespace Types
 {
 }
