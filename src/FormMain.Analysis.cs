@@ -15,7 +15,6 @@ using Types;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using System.Runtime.CompilerServices;
 
 
 
@@ -23,7 +22,6 @@ namespace SuperDownloader
 {
     public partial class FormMain : Form
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void GetWangxiaoData(string url)
         {
             try
@@ -441,7 +439,6 @@ namespace SuperDownloader
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void ExportButton_Click(object sender, EventArgs e)
         {
             // An error left uncaught on the pool thread would end the process.
@@ -459,7 +456,6 @@ namespace SuperDownloader
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void ExportData()
         {
             if (ResultGrid.Rows.Count != 0)
@@ -533,7 +529,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Data_List(DataGridView LV, string title, string url)
         {
             int i = LV.Rows.Add();
@@ -542,7 +537,6 @@ namespace SuperDownloader
             LV.Rows[i].Cells[2].Value = "等待开始..";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Boolean DownloadFile(string URL, string filename, ProgressBar prog, Label label1, string refer = "")
         {
             float percent = 0;

@@ -10,7 +10,6 @@ namespace SuperDownloader
     using System.Data;
     using System.Diagnostics;
     using System.IO;
-    using System.Runtime.CompilerServices;
     using System.Security.Cryptography;
     using System.Text;
     using System.Text.RegularExpressions;
@@ -19,7 +18,6 @@ namespace SuperDownloader
 
     public partial class FormMain : Form
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Delay(int mm)
         {
             // The wait busy-loops while pumping messages, so other event handlers, including this
@@ -31,7 +29,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
         {
             if (this.dgv_history.Rows.Count == 0)
@@ -51,7 +48,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MoreMenuItem_Click(object sender, EventArgs e)
         {
             try
@@ -66,7 +62,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void deletehistoryToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (this.dgv_history.Rows.Count == 0)
@@ -79,7 +74,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void skinDataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex == 0)
@@ -96,7 +90,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DES_Decrypt(string encryptedString, string key, string iv)
         {
             try
@@ -134,7 +127,6 @@ namespace SuperDownloader
             return ResourceStrings.DecryptString(7046);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void dgv_h_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (this.ResultGrid.Rows.Count != 0)
@@ -155,7 +147,6 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void dgv_history_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (this.dgv_history.Rows.Count == 0)
@@ -187,13 +178,11 @@ namespace SuperDownloader
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CopyAllButton_Click(object sender, EventArgs e)
         {
             this.CopyAllData();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckNewMenuItem_Click(object sender, EventArgs e)
         {
             // HandleCheckApp2 runs on a pool thread, so any UI work it does must be marshalled
@@ -201,7 +190,6 @@ namespace SuperDownloader
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.HandleCheckApp2));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AnalysisButton_Click(object sender, EventArgs e)
         {
             try
