@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using HtmlAgilityPack;
 
 using MyHelper;
-using Types;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

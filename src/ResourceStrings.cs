@@ -11,8 +11,3 @@ namespace SuperDownloader
         }
     }
 }
-
-// FormMain.Analysis.cs names this namespace and uses nothing of it.
-namespace Types
-{
-}
