@@ -125,9 +125,9 @@ namespace SuperDownloader
             if (!File.Exists(configini))
             {
                 superdownloader.Ini ini = new superdownloader.Ini(configini);
-                ini.Writue("Root", "SavePath", Environment.CurrentDirectory);
+                ini.WriteValue("Root", "SavePath", Environment.CurrentDirectory);
                 savepath = Environment.CurrentDirectory;
-                ini.Writue("Root", "CkZt", "true");
+                ini.WriteValue("Root", "CkZt", "true");
             }
             else
             {

@@ -18,7 +18,7 @@ namespace superdownloader
         /// <summary>
         /// 写入值：文件、节或键不存在时创建，存在时替换
         /// </summary>
-        public void Writue(string section, string key, string value)
+        public void WriteValue(string section, string key, string value)
         {
             List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
             int at = lines.IndexOf("[" + section + "]");

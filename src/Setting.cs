@@ -28,7 +28,7 @@ namespace superdownloader
 
         private void SaveButton_Click(object sender, EventArgs e)
         {
-            ini.Writue("Root", "SavePath", SavePathBox.Text);
+            ini.WriteValue("Root", "SavePath", SavePathBox.Text);
             Close();
         }
     }
