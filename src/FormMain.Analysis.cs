@@ -470,7 +470,7 @@ namespace SuperDownloader
                         if (url.Contains("/json?value"))
                         {
                             url = url.Substring(url.LastIndexOf("0=") + 2);
-                            url = helper.GetXFQMW(url);
+                            url = helper.GetDecodedUrl(url);
                         }
                         else
                         {

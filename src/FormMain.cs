@@ -338,7 +338,7 @@ namespace SuperDownloader
                     if (jxd.Contains("http://bokecc.com"))
                     {
                         jxd = jxd.Substring(jxd.LastIndexOf("\" rel=\"video_src") + 2);
-                        jxd = helper.GetXFQMW(jxd);
+                        jxd = helper.GetDecodedUrl(jxd);
                    }
                     else
                     {
@@ -625,7 +625,7 @@ namespace SuperDownloader
                         else if (strUri.Contains("http://bokecc.com"))
                         {
                             strUri = strUri.Substring(strUri.LastIndexOf("\" rel=\"video_src") + 2);
-                            strUri = helper.GetXFQMW(strUri);
+                            strUri = helper.GetDecodedUrl(strUri);
                         }
                         else if (strUri.Contains("bokecc.com"))
                         {

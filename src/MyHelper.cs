@@ -75,7 +75,7 @@ namespace MyHelper
         /// <summary>
         /// 文本中的地址（先 URL 解码）
         /// </summary>
-        public string GetXFQMW(string text)
+        public string GetDecodedUrl(string text)
         {
             return FindAddress(Uri.UnescapeDataString(text));
         }
