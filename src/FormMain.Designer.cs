@@ -78,7 +78,7 @@ namespace SuperDownloader
             this.PayItem = new ToolStripMenuItem();
             this.toolStripSeparator2 = new ToolStripSeparator();
             this.CheckNewMenuItem = new ToolStripMenuItem();
-            this.toolStripMenuItem1 = new ToolStripMenuItem();
+            this.TechnicalUpdateMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator3 = new ToolStripSeparator();
             this.ExitItem = new ToolStripMenuItem();
             this.timer1 = new Timer(this.components);
@@ -165,8 +165,8 @@ namespace SuperDownloader
             this.ResultGrid.Bounds = new Rectangle(8, 44, 776, 376);
             this.ResultGrid.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.ResultStatusColumn, this.ResultCopyColumn, this.ResultDeleteColumn });
             this.ResultGrid.ContextMenuStrip = this.ResultMenu;
-            this.ResultGrid.CellClick += new DataGridViewCellEventHandler(this.dgv_h_CellClick);
-            this.ResultGrid.CellDoubleClick += new DataGridViewCellEventHandler(this.dgv_h_CellDoubleClick);
+            this.ResultGrid.CellClick += new DataGridViewCellEventHandler(this.ResultGrid_CellClick);
+            this.ResultGrid.CellDoubleClick += new DataGridViewCellEventHandler(this.ResultGrid_CellDoubleClick);
             this.dataGridViewTextBoxColumn1.HeaderText = "标题";
             this.dataGridViewTextBoxColumn1.Width = 200;
             this.dataGridViewTextBoxColumn2.HeaderText = "地址";
@@ -187,7 +187,7 @@ namespace SuperDownloader
             this.tabPage_down.MouseDown += new MouseEventHandler(this.tabPage3_MouseDown);
             this.dgv_down.Bounds = new Rectangle(8, 8, 776, 376);
             this.dgv_down.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn5, this.dataGridViewTextBoxColumn6, this.dataGridViewImageColumn5 });
-            this.dgv_down.CellClick += new DataGridViewCellEventHandler(this.skinDataGridView1_CellClick);
+            this.dgv_down.CellClick += new DataGridViewCellEventHandler(this.dgv_down_CellClick);
             this.dataGridViewTextBoxColumn5.HeaderText = "标题";
             this.dataGridViewTextBoxColumn5.Width = 200;
             this.dataGridViewTextBoxColumn6.HeaderText = "地址";
@@ -214,7 +214,7 @@ namespace SuperDownloader
             this.HistoryDeleteColumn.HeaderText = "删除";
             this.HistoryMenu.Items.AddRange(new ToolStripItem[] { this.reanalyseToolStripMenuItem, this.deletehistoryToolStripMenuItem });
             this.reanalyseToolStripMenuItem.Text = "重新分析";
-            this.reanalyseToolStripMenuItem.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.reanalyseToolStripMenuItem.Click += new System.EventHandler(this.reanalyseToolStripMenuItem_Click);
             this.deletehistoryToolStripMenuItem.Text = "删除";
             this.deletehistoryToolStripMenuItem.Click += new System.EventHandler(this.deletehistoryToolStripMenuItem_Click);
             // 
@@ -236,7 +236,7 @@ namespace SuperDownloader
             // 
             // MoreMenu
             // 
-            this.MoreMenu.Items.AddRange(new ToolStripItem[] { this.MoreMenuItem, this.toolStripSeparator1, this.SetMenuItem, this.PayItem, this.toolStripSeparator2, this.CheckNewMenuItem, this.toolStripMenuItem1, this.toolStripSeparator3, this.ExitItem });
+            this.MoreMenu.Items.AddRange(new ToolStripItem[] { this.MoreMenuItem, this.toolStripSeparator1, this.SetMenuItem, this.PayItem, this.toolStripSeparator2, this.CheckNewMenuItem, this.TechnicalUpdateMenuItem, this.toolStripSeparator3, this.ExitItem });
             this.MoreMenuItem.Text = "官方网站";
             this.MoreMenuItem.Click += new System.EventHandler(this.MoreMenuItem_Click);
             this.SetMenuItem.Text = "设置";
@@ -245,8 +245,8 @@ namespace SuperDownloader
             this.PayItem.Click += new System.EventHandler(this.PayItem_Click);
             this.CheckNewMenuItem.Text = "检查更新";
             this.CheckNewMenuItem.Click += new System.EventHandler(this.CheckNewMenuItem_Click);
-            this.toolStripMenuItem1.Text = "技术更新";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click_1);
+            this.TechnicalUpdateMenuItem.Text = "技术更新";
+            this.TechnicalUpdateMenuItem.Click += new System.EventHandler(this.TechnicalUpdateMenuItem_Click);
             this.ExitItem.Text = "退出";
             this.ExitItem.Click += new System.EventHandler(this.ExitItem_Click);
             // 
@@ -267,7 +267,7 @@ namespace SuperDownloader
             this.Controls.Add(this.panel_line);
             this.Controls.Add(this.Panel_tip);
             this.Controls.Add(this.skinPanel_top);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FormMain_Load);
             this.MouseDown += new MouseEventHandler(this.FormMain_MouseDown);
             this.ResumeLayout(false);
         }

@@ -75,7 +75,7 @@ namespace SuperDownloader
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void toolStripMenuItem1_Click_1(object sender, EventArgs e)
+        private void TechnicalUpdateMenuItem_Click(object sender, EventArgs e)
         {
             try
             {

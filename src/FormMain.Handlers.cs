@@ -29,7 +29,7 @@ namespace SuperDownloader
             }
         }
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void reanalyseToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (this.dgv_history.Rows.Count == 0)
             {
@@ -74,7 +74,7 @@ namespace SuperDownloader
             }
         }
 
-        private void skinDataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
+        private void dgv_down_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex == 0)
             {
@@ -127,7 +127,7 @@ namespace SuperDownloader
             return ResourceStrings.DecryptString(7046);
         }
 
-        private void dgv_h_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void ResultGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (this.ResultGrid.Rows.Count != 0)
             {

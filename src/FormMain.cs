@@ -93,7 +93,7 @@ namespace SuperDownloader
         private CCWin.SkinControl.SkinPictureBox freePictureBox;
         private ToolStripMenuItem SetMenuItem;
         private ToolStripSeparator toolStripSeparator3;
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem TechnicalUpdateMenuItem;
 
         public FormMain()
         {
@@ -109,7 +109,7 @@ namespace SuperDownloader
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormMain_Load(object sender, EventArgs e)
         {
             this.Text = "B站视频下载";
             this.Show();
@@ -579,7 +579,7 @@ namespace SuperDownloader
 
 
 
-        private void dgv_h_CellClick(object sender, DataGridViewCellEventArgs e)
+        private void ResultGrid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (ResultGrid.Rows.Count != 0)
             {

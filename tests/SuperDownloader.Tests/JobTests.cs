@@ -120,7 +120,7 @@ namespace SuperDownloader.Tests
         {
             Start();
             Analyse(Course());
-            ClickCell("dgv_h_CellClick", "ResultGrid", 2, 1);
+            ClickCell("ResultGrid_CellClick", "ResultGrid", 2, 1);
             DataGridView down = Get<DataGridView>("dgv_down");
             Assert.Equal("下载完成", down.Rows.Cast<DataGridViewRow>().Single().Cells[2].Value);
             Assert.Equal(RelayBytes(relay.BaseUrl + "json?key=0&videoid=matrices"), File.ReadAllBytes(dir + @"\矩阵.mp4"));
@@ -136,7 +136,7 @@ namespace SuperDownloader.Tests
             Analyse(gone.BaseUrl + "videojson?notencode=" + gone.BaseUrl + "course/algebra");
             gone.Stop();
             File.WriteAllText(dir + @"\矩阵.mp4", "earlier");
-            ClickCell("dgv_h_CellClick", "ResultGrid", 2, 1);
+            ClickCell("ResultGrid_CellClick", "ResultGrid", 2, 1);
             Assert.Equal("下载失败", Get<DataGridView>("dgv_down").Rows[0].Cells[2].Value);
         }
 
@@ -160,7 +160,7 @@ namespace SuperDownloader.Tests
         {
             Start();
             Analyse(Course());
-            ClickCell("dgv_h_CellClick", "ResultGrid", 4, 0);
+            ClickCell("ResultGrid_CellClick", "ResultGrid", 4, 0);
             Click("DeleteItem_Click");
             Assert.Equal(0, Get<DataGridView>("ResultGrid").Rows.Count);
 
@@ -208,7 +208,7 @@ namespace SuperDownloader.Tests
             Assert.Equal("请先登录！", Messages.Single());
 
             OnDialog(box => box.DialogResult = DialogResult.Yes);
-            Click("toolStripMenuItem1_Click_1");
+            Click("TechnicalUpdateMenuItem_Click");
             Assert.DoesNotContain("更新超时，请稍后再试或联系管理员解决！", Messages);
         }
 
