@@ -42,10 +42,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string videoid = jstudent.Value<string>("videoid");
+                            string title = video.Value<string>("title");
+                            string videoid = video.Value<string>("videoid");
                             this.Invoke(new Action(() =>
                             {
                                 this.Data_List(ResultGrid, title, relayBaseUrl + "/json?key=0&videoid=" + videoid);
@@ -90,10 +90,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string videoid = jstudent.Value<string>("videoid");
+                            string title = video.Value<string>("title");
+                            string videoid = video.Value<string>("videoid");
                             this.Invoke(new Action(() =>
                             {
                                 this.Data_List(ResultGrid, title, relayBaseUrl + "/json?key=0&videoid=" + videoid);
@@ -131,11 +131,11 @@ namespace SuperDownloader
                         HtmlAgilityPack.HtmlDocument document = new HtmlAgilityPack.HtmlDocument();
                         document.LoadHtml(js_url);
 
-                        HtmlAgilityPack.HtmlNode HtmlNode = document.DocumentNode.SelectSingleNode(@"//ul[@class='CmCourseCatalog panel-collapse collapse in']");
+                        HtmlAgilityPack.HtmlNode catalog = document.DocumentNode.SelectSingleNode(@"//ul[@class='CmCourseCatalog panel-collapse collapse in']");
 
-                        if (HtmlNode != null)
+                        if (catalog != null)
                         {
-                            HtmlAgilityPack.HtmlNodeCollection childHtmlNodes = HtmlNode.SelectNodes(@".//li[@class]");
+                            HtmlAgilityPack.HtmlNodeCollection childHtmlNodes = catalog.SelectNodes(@".//li[@class]");
                             if (childHtmlNodes.Count < 1)
                             {
                                 return;
@@ -253,10 +253,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string videoid = jstudent.Value<string>("videoid");
+                            string title = video.Value<string>("title");
+                            string videoid = video.Value<string>("videoid");
 
                             this.Invoke(new Action(() =>
                             {
@@ -301,10 +301,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string levideoid = jstudent.Value<string>("levideoid");
+                            string title = video.Value<string>("title");
+                            string levideoid = video.Value<string>("levideoid");
 
                             this.Invoke(new Action(() =>
                             {
@@ -346,10 +346,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string videoid = jstudent.Value<string>("videoid");
+                            string title = video.Value<string>("title");
+                            string videoid = video.Value<string>("videoid");
 
                             this.Invoke(new Action(() =>
                             {
@@ -392,10 +392,10 @@ namespace SuperDownloader
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
                         int i = 0;
-                        foreach (JObject jstudent in (JArray)json_a["videoarray"])
+                        foreach (JObject video in (JArray)json_a["videoarray"])
                         {
-                            string title = jstudent.Value<string>("title");
-                            string playurl = jstudent.Value<string>("playurl");
+                            string title = video.Value<string>("title");
+                            string playurl = video.Value<string>("playurl");
 
                             this.Invoke(new Action(() =>
                             {
@@ -528,12 +528,12 @@ namespace SuperDownloader
             }
         }
 
-        public void Data_List(DataGridView LV, string title, string url)
+        public void Data_List(DataGridView grid, string title, string url)
         {
-            int i = LV.Rows.Add();
-            LV.Rows[i].Cells[0].Value = title;
-            LV.Rows[i].Cells[1].Value = url;
-            LV.Rows[i].Cells[2].Value = "等待开始..";
+            int i = grid.Rows.Add();
+            grid.Rows[i].Cells[0].Value = title;
+            grid.Rows[i].Cells[1].Value = url;
+            grid.Rows[i].Cells[2].Value = "等待开始..";
         }
 
         public Boolean DownloadFile(string URL, string filename, ProgressBar prog, Label label1, string refer = "")

@@ -57,7 +57,7 @@ namespace SuperDownloader
             this.dgv_down = new CCWin.SkinControl.SkinDataGridView();
             this.dataGridViewTextBoxColumn5 = new DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn6 = new DataGridViewTextBoxColumn();
-            this.dataGridViewImageColumn5 = new DataGridViewTextBoxColumn();
+            this.DownStatusColumn = new DataGridViewTextBoxColumn();
             this.ProgressBar1 = new CCWin.SkinControl.SkinProgressBar();
             this.DownLabel = new CCWin.SkinControl.SkinLabel();
             this.tabPage_history = new TabPage();
@@ -186,13 +186,13 @@ namespace SuperDownloader
             this.tabPage_down.Controls.AddRange(new Control[] { this.dgv_down, this.ProgressBar1, this.DownLabel });
             this.tabPage_down.MouseDown += new MouseEventHandler(this.tabPage3_MouseDown);
             this.dgv_down.Bounds = new Rectangle(8, 8, 776, 376);
-            this.dgv_down.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn5, this.dataGridViewTextBoxColumn6, this.dataGridViewImageColumn5 });
+            this.dgv_down.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn5, this.dataGridViewTextBoxColumn6, this.DownStatusColumn });
             this.dgv_down.CellClick += new DataGridViewCellEventHandler(this.dgv_down_CellClick);
             this.dataGridViewTextBoxColumn5.HeaderText = "标题";
             this.dataGridViewTextBoxColumn5.Width = 200;
             this.dataGridViewTextBoxColumn6.HeaderText = "地址";
             this.dataGridViewTextBoxColumn6.Width = 420;
-            this.dataGridViewImageColumn5.HeaderText = "状态";
+            this.DownStatusColumn.HeaderText = "状态";
             this.ProgressBar1.Bounds = new Rectangle(8, 392, 580, 20);
             this.DownLabel.AutoSize = true;
             this.DownLabel.Location = new Point(596, 395);

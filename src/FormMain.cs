@@ -19,7 +19,7 @@ namespace SuperDownloader
 {
     public partial class FormMain : Form
     {
-        string local;
+        string localVersion;
         string relayBaseUrl;
         MyHelper.myhelper helper;
         Loger.LogWrite log;
@@ -73,7 +73,7 @@ namespace SuperDownloader
         private CCWin.SkinControl.SkinDataGridView dgv_down;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn5;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn6;
-        private DataGridViewTextBoxColumn dataGridViewImageColumn5;
+        private DataGridViewTextBoxColumn DownStatusColumn;
         private DataGridViewImageColumn dataGridViewImageColumn6;
         private CCWin.SkinControl.SkinLabel skinLabel1;
         private ToolStripMenuItem PayItem;
@@ -97,7 +97,7 @@ namespace SuperDownloader
 
         public FormMain()
         {
-            local = MyHelper.myhelper.CurrentVersion;
+            localVersion = MyHelper.myhelper.CurrentVersion;
             relayBaseUrl = MyHelper.myhelper.WebUrl;
             helper = new MyHelper.myhelper();
             log = new Loger.LogWrite();
@@ -247,7 +247,7 @@ namespace SuperDownloader
                     string number = (JoUpdate["data"][0]["number"]).ToString();
                     // This is a plain string comparison, so any difference from the local version,
                     // older or newer, brings up the update window.
-                    if (local != number)
+                    if (localVersion != number)
                     {
                         string change = (JoUpdate["data"][0]["change"]).ToString();
                         // An update window that is still alive is reused instead of opening a
@@ -292,7 +292,7 @@ namespace SuperDownloader
             else
             {
                 string number = (JoUpdate["data"][0]["number"]).ToString();
-                if (local != number)
+                if (localVersion != number)
                 {
                     string change = (JoUpdate["data"][0]["change"]).ToString();
                     if (updateform == null || updateform.IsDisposed)
@@ -311,7 +311,7 @@ namespace SuperDownloader
                 }
                 else
                 {
-                    helper.MessageExx("当前版本已经是最新版本：" + local);
+                    helper.MessageExx("当前版本已经是最新版本：" + localVersion);
                 }
             }
 
