@@ -41,7 +41,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -89,7 +88,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -147,7 +145,6 @@ namespace SuperDownloader
                                 HtmlAgilityPack.HtmlNodeCollection items = value.SelectNodes(@".//a[@class='catalogue']");
                                 foreach (HtmlAgilityPack.HtmlNode itemNode in items)
                                 {
-                                    itemNode.InnerText.Trim();
                                     fname = itemNode.Attributes["data-tenvideoclassid"].Value.Trim();
 
                                     string mdfile = helper.Md5(fname).ToLower();
@@ -168,7 +165,6 @@ namespace SuperDownloader
                                         string playurl = result.Substring(result.LastIndexOf("^") + 2);
                                         playurl = DES_Decrypt(playurl, "YOUR_DES_KEY", "YOUR_DES_IV");
 
-                                        int i = 0;
                                         this.Invoke(new Action(() =>
                                         {
                                             this.Data_List(ResultGrid, title,
@@ -204,7 +200,6 @@ namespace SuperDownloader
                             string playurl = result.Substring(result.LastIndexOf("^") + 2);
                             playurl = DES_Decrypt(playurl, "YOUR_DES_KEY", "YOUR_DES_IV");
 
-                            int i = 0;
                             this.Invoke(new Action(() =>
                             {
                                 this.Data_List(ResultGrid, title,
@@ -252,7 +247,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -300,7 +294,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -345,7 +338,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -391,7 +383,6 @@ namespace SuperDownloader
                     if (value.Contains("\"status\":\"success\""))
                     {
                         JObject json_a = (JObject)JsonConvert.DeserializeObject(value);
-                        int i = 0;
                         foreach (JObject video in (JArray)json_a["videoarray"])
                         {
                             string title = video.Value<string>("title");
@@ -563,7 +554,7 @@ namespace SuperDownloader
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
 
-                int osize = st.Read(by, 0, (int)by.Length);
+                int osize = st.Read(by, 0, by.Length);
                 while (osize > 0)
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
@@ -576,7 +567,7 @@ namespace SuperDownloader
                         prog.Value = (int)totalDownloadedByte;
                     }
 
-                    osize = st.Read(by, 0, (int)by.Length);
+                    osize = st.Read(by, 0, by.Length);
 
                     percent = (float)totalDownloadedByte / (float)totalBytes * 100;
 

@@ -23,7 +23,7 @@ namespace SuperDownloader
             // The wait busy-loops while pumping messages, so other event handlers, including this
             // form's own buttons, can run re-entrantly during the delay.
             DateTime time = DateTime.Now;
-            while (time.AddMilliseconds((double) mm) > DateTime.Now)
+            while (time.AddMilliseconds(mm) > DateTime.Now)
             {
                 Application.DoEvents();
             }
@@ -212,7 +212,7 @@ namespace SuperDownloader
                         // The check is a plain substring match, so any list entry appearing
                         // anywhere in the address counts. An empty segment from the split matches
                         // every address, because Contains("") is always true.
-                        if (!text.Contains(str2.ToString()))
+                        if (!text.Contains(str2))
                         {
                             num = 0;
                         }

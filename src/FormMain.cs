@@ -607,8 +607,7 @@ namespace SuperDownloader
                 if (e.ColumnIndex == 3)
                 {
                     Clipboard.Clear();
-                    var strUri = string.Empty;
-                    strUri = helper.Base64_Decode(ResultGrid.CurrentRow.Cells[1].Value.ToString(), Encoding.UTF8);
+                    var strUri = helper.Base64_Decode(ResultGrid.CurrentRow.Cells[1].Value.ToString(), Encoding.UTF8);
                     // These markers in the decoded text make the click show a message instead of
                     // copying.
                     if (strUri.Contains("\">BD") || strUri.Contains("\">BDX"))
